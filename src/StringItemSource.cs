@@ -1,0 +1,16 @@
+internal sealed class StringItemSource : EvreRex.TouchList.IGatheringItem {
+    internal string[] items;
+    public StringItemSource() {
+    }
+    public void GatheringItem(out EvreRex.TouchList.RowItem item, int index, EvreRex.TouchList.ItemStyle style, bool selected) {
+        // An index past the end gets an empty RowItem instead of throwing. items must be set
+        // before the first call.
+        if (index >= items.Length) {
+            item = new EvreRex.TouchList.RowItem();
+            return;
+        }
+        EvreRex.TouchList.RowItem row = new EvreRex.TouchList.RowItem();
+        row.Data = items[index];
+        item = row;
+    }
+}
