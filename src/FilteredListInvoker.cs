@@ -28,3 +28,4 @@ internal sealed class FilteredListInvoker {
         System.Threading.Interlocked.Decrement(ref activeCount);
     }
 }
+internal delegate void FilteredListCallback(global::System.Collections.IList list);

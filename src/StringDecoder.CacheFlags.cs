@@ -1,0 +1,5 @@
+internal static partial class StringDecoder {
+    [System.FlagsAttribute]
+    private enum CacheFlags {
+    }
+}
