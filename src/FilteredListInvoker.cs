@@ -19,13 +19,16 @@ internal sealed class FilteredListInvoker {
     /// </summary>
     public void RefreshList(object threadState) {
         System.Threading.Interlocked.Increment(ref activeCount);
-        global::System.Collections.IList list = factory.Invoke(state, currentFilter, ref currentFilter);
-        if (callback != null && control != null) {
-            control.Invoke(callback, new object[] { 
-            list}
-            );
+        try {
+            global::System.Collections.IList list = factory.Invoke(state, currentFilter, ref currentFilter);
+            if (callback != null && control != null) {
+                control.Invoke(callback, new object[] { 
+                list}
+                );
+            }
+        } finally {
+            System.Threading.Interlocked.Decrement(ref activeCount);
         }
-        System.Threading.Interlocked.Decrement(ref activeCount);
     }
 }
 internal delegate void FilteredListCallback(global::System.Collections.IList list);
