@@ -42,7 +42,7 @@ internal sealed class PrefixSearchList : EvreRex.TouchList.TouchList {
                 }
             }
         }
-        return found;
+        return false;
     }
     /// <summary>
     /// Selects the first item whose text starts with prefix, ignoring case under the invariant
@@ -65,7 +65,7 @@ internal sealed class PrefixSearchList : EvreRex.TouchList.TouchList {
                             if (SelectedIndex != DataManager.Position) {
                                 DataManager.Position = index;
                                 SelectedIndex = index;
-                                OnSelectedIndexChanged((EvreRex.TouchList.SelectionType)2);
+                                OnSelectedIndexChanged(EvreRex.TouchList.SelectionType.Search);
                             } else {
                                 DataManager.Position = index;
                             }
@@ -81,7 +81,7 @@ internal sealed class PrefixSearchList : EvreRex.TouchList.TouchList {
                             if (SelectedIndex != DataManager.Position) {
                                 DataManager.Position = index;
                                 SelectedIndex = index;
-                                OnSelectedIndexChanged((EvreRex.TouchList.SelectionType)2);
+                                OnSelectedIndexChanged(EvreRex.TouchList.SelectionType.Search);
                             } else {
                                 DataManager.Position = index;
                             }
