@@ -33,8 +33,6 @@ internal sealed class PrefixSearchList : EvreRex.TouchList.TouchList {
     /// first item.
     /// </summary>
     public bool ContainsPrefix(string prefix) {
-        bool found;
-        found = false;
         if (DataManager != null && string.IsNullOrEmpty(DisplayMember)) {
             for (int index = 0; index < DataManager.List.Count; index++) {
                 if (DataManager.List[index].ToString().IndexOf(prefix) == 0) {
@@ -95,7 +93,7 @@ internal sealed class PrefixSearchList : EvreRex.TouchList.TouchList {
                 // The change is raised only when something was selected.
                 if (SelectedIndex != -1) {
                     SelectedIndex = -1;
-                    OnSelectedIndexChanged((EvreRex.TouchList.SelectionType)2);
+                    OnSelectedIndexChanged(EvreRex.TouchList.SelectionType.Search);
                 }
             }
             return found;
