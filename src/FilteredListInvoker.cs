@@ -5,7 +5,7 @@ internal sealed class FilteredListInvoker {
     private System.Windows.Forms.Control control;
     public static string currentFilter = string.Empty;
     public static int activeCount = 0;
-    public FilteredListInvoker(object state, FilteredListCallback callback, EvreRex.RoundComboBox.FilteredListFactory factory, global::System.Windows.Forms.Control control) {
+    public FilteredListInvoker(object state, FilteredListCallback callback, EvreRex.RoundComboBox.FilteredListFactory factory, System.Windows.Forms.Control control) {
         this.state = state;
         this.callback = callback;
         this.factory = factory;
@@ -20,15 +20,13 @@ internal sealed class FilteredListInvoker {
     public void RefreshList(object threadState) {
         System.Threading.Interlocked.Increment(ref activeCount);
         try {
-            global::System.Collections.IList list = factory.Invoke(state, currentFilter, ref currentFilter);
+            System.Collections.IList list = factory.Invoke(state, currentFilter, ref currentFilter);
             if (callback != null && control != null) {
-                control.Invoke(callback, new object[] { 
-                list}
-                );
+                control.Invoke(callback, new object[] { list });
             }
         } finally {
             System.Threading.Interlocked.Decrement(ref activeCount);
         }
     }
 }
-internal delegate void FilteredListCallback(global::System.Collections.IList list);
+internal delegate void FilteredListCallback(System.Collections.IList list);
