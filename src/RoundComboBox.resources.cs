@@ -1,5 +1,5 @@
 [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 internal sealed class ImageResources {
     private static System.Resources.ResourceManager resourceManager;
     private static System.Globalization.CultureInfo resourceCulture;
@@ -9,9 +9,8 @@ internal sealed class ImageResources {
     /// Built on the first call and cached in the static field; later calls return the same manager.
     /// </summary>
     internal static System.Resources.ResourceManager GetResourceManager() {
-        if ((object)resourceManager == null) {
-            System.Resources.ResourceManager manager = new System.Resources.ResourceManager(StringDecoder.DecodeString(-88413792), typeof(ImageResources).Assembly);
-            resourceManager = manager;
+        if (resourceManager == null) {
+            resourceManager = new System.Resources.ResourceManager(StringDecoder.DecodeString(-88413792), typeof(ImageResources).Assembly);
         }
         return resourceManager;
     }
@@ -28,11 +27,9 @@ internal sealed class ImageResources {
     /// Returns null if the resource is missing; throws InvalidCastException if it is not a bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmapPrimary() {
-        object resource = GetResourceManager().GetObject(StringDecoder.DecodeString(-88413805), resourceCulture);
-        return ((System.Drawing.Bitmap)(resource));
+        return (System.Drawing.Bitmap)GetResourceManager().GetObject(StringDecoder.DecodeString(-88413805), resourceCulture);
     }
     internal static System.Drawing.Bitmap GetBitmapSecondary() {
-        object resource = GetResourceManager().GetObject(StringDecoder.DecodeString(-88413725), resourceCulture);
-        return ((System.Drawing.Bitmap)(resource));
+        return (System.Drawing.Bitmap)GetResourceManager().GetObject(StringDecoder.DecodeString(-88413725), resourceCulture);
     }
 }
