@@ -9,8 +9,7 @@ internal sealed class StringItemSource : EvreRex.TouchList.IGatheringItem {
             item = new EvreRex.TouchList.RowItem();
             return;
         }
-        EvreRex.TouchList.RowItem row = new EvreRex.TouchList.RowItem();
-        row.Data = items[index];
-        item = row;
+        item = new EvreRex.TouchList.RowItem();
+        item.Data = items[index];
     }
 }
