@@ -35,7 +35,7 @@ internal sealed class ThemeDefaults {
     public static readonly float shadowRatioX = 0.06153846f;
     public static readonly float shadowRatioY = 0.06153846f;
     /// <summary>
-    /// defaultSize uses this height (22) and defaultWidth (150), so keep the three values in step.
+    /// defaultSize uses this height and the width in defaultWidth (150); keep those two in step.
     /// </summary>
     public static readonly int itemHeight = 22;
     public static System.Drawing.Color accentColor;
@@ -63,7 +63,7 @@ internal sealed class ThemeDefaults {
         selectedTextColor = System.Drawing.Color.White;
         accentColor = System.Drawing.Color.FromArgb(76, 76, 76);
         baseSize = new System.Drawing.SizeF(1f, 1f);
-        defaultSize = new System.Drawing.Size(150, 22);
+        defaultSize = new System.Drawing.Size(150, itemHeight);
         defaultWidth = 150;
     }
     public ThemeDefaults() {
